@@ -154,7 +154,7 @@ public class TouchSteering : Steering
 				
 				if (touch.fingerId == joystickRotationActiveTouch) 
 				{ 
-					diggingRay = Camera.main.ScreenPointToRay (Input.GetTouch (joystickRotationActiveTouch).position);
+					diggingRay = Camera.main.ScreenPointToRay (touch.position);
 					currentRotationOffset = touch.position.NormalizeToScreen (guiCamera) - cameraRotationStartPosition;
 					
 					// A press counts toward digging only while the finger stays within 0.02 of
@@ -200,7 +200,7 @@ public class TouchSteering : Steering
 								rayHit.collider.SendMessage("Damage",1 ,SendMessageOptions.DontRequireReceiver);
 								ToolInHand.Instance.ResetTweens();
 								ToolInHand.Instance.PlayTweens();
-							} else if(ToolInHand.Instance.currentItem.itemName == "fungus" ||ToolInHand.Instance.currentItem.itemName == "fungusred" ){
+							} else if(ToolInHand.Instance.currentItem != null && (ToolInHand.Instance.currentItem.itemName == "fungus" ||ToolInHand.Instance.currentItem.itemName == "fungusred")){
 								if(GameStateManager.Instance.hunger < 6){
 									GameStateManager.Instance.hunger ++;
 									ToolInHand.Instance.currentItem.stackCount -=1;

@@ -1,0 +1,4 @@
+public enum BlockDirection : byte
+{
+	Z_PLUS, X_PLUS, Z_MINUS, X_MINUS
+}

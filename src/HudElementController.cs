@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HudElementController : MonoBehaviour
+{
+	public Vector2 ScreenPositionOffset;
+}
