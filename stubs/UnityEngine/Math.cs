@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: vector, quaternion, colour and random maths with Unity's conventions.
 using System;
+using System.Linq;
 using static System.FormattableString;
 using static UnityEngine.Mathf;
+using static UnityEngine.Vector3;
 
 namespace UnityEngine;
 
@@ -52,11 +54,7 @@ public struct Vector3
 	public static float Angle(Vector3 a, Vector3 b) => MathF.Acos(Clamp(Dot(a.normalized, b.normalized), -1, 1)) * Rad2Deg;
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Clamp01(t);
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
-	public static Vector3 Project(Vector3 v, Vector3 n)
-	{
-		float d = Dot(n, n);
-		return d < Epsilon ? zero : n * (Dot(v, n) / d);
-	}
+	public static Vector3 Project(Vector3 v, Vector3 n) => Dot(n, n) < Epsilon ? zero : n * (Dot(v, n) / Dot(n, n));
 	public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta)
 	{
 		Vector3 d = b - a;
@@ -86,16 +84,16 @@ public struct Quaternion
 		Vector3 v = axis.normalized * Sin(angle * Deg2Rad / 2);
 		return new(v.x, v.y, v.z, Cos(angle * Deg2Rad / 2));
 	}
-	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, up) * AngleAxis(x, right) * AngleAxis(z, forward);
 	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, up);
 	public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 	{
 		Vector3 f = forward.normalized;
-		if (f == Vector3.zero) return identity;
+		if (f == zero) return identity;
 		Quaternion q = Euler(-MathF.Asin(Clamp(f.y, -1, 1)) * Rad2Deg, Atan2(f.x, f.z) * Rad2Deg, 0);
 		Vector3 u = Inverse(q) * up;
-		return q * AngleAxis(Atan2(-u.x, u.y) * Rad2Deg, Vector3.forward);
+		return q * AngleAxis(Atan2(-u.x, u.y) * Rad2Deg, forward);
 	}
 	public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
@@ -107,15 +105,9 @@ public struct Quaternion
 	public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 	{
 		t = Clamp01(t);
-		float d = Dot(a, b), s = d < 0 ? -1 : 1, wa = 1 - t, wb = t;
-		d = Abs(d);
-		if (d < 0.9995f)
-		{
-			float th = MathF.Acos(d), sn = Sin(th);
-			wa = Sin(wa * th) / sn;
-			wb = Sin(t * th) / sn;
-		}
-		wb *= s;
+		float d = Dot(a, b), th = MathF.Acos(Min(Abs(d), 1)), sn = Sin(th), wa = 1 - t, wb = t;
+		if (sn > 1e-3f) { wa = Sin(wa * th) / sn; wb = Sin(t * th) / sn; }
+		wb *= Sign(d);
 		Quaternion q = new(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
 		float m = Sqrt(Dot(q, q));
 		return new(q.x / m, q.y / m, q.z / m, q.w / m);
@@ -141,8 +133,8 @@ public struct Quaternion
 		a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 	public static Vector3 operator *(Quaternion q, Vector3 v)
 	{
-		Vector3 u = new(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
-		return v + q.w * t + Vector3.Cross(u, t);
+		Vector3 u = new(q.x, q.y, q.z), t = 2 * Cross(u, v);
+		return v + q.w * t + Cross(u, t);
 	}
 	public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1 - 1e-6f;
 	public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
@@ -179,8 +171,7 @@ public static class Mathf
 	static readonly int[] mPerm = MakePerm();
 	static int[] MakePerm()
 	{
-		int[] p = new int[256];
-		for (int i = 0; i < 256; i++) p[i] = i;
+		int[] p = Enumerable.Range(0, 256).ToArray();
 		new System.Random(1).Shuffle(p);
 		return p;
 	}
@@ -190,12 +181,13 @@ public static class Mathf
 		float u = h < 8 ? x : y, v = h < 4 ? y : h == 12 || h == 14 ? x : 0;
 		return ((h & 1) == 0 ? u : -u) + ((h & 2) == 0 ? v : -v);
 	}
+	static float Fade(float t) => t * t * t * (t * (t * 6 - 15) + 10);
 	public static float PerlinNoise(float x, float y)
 	{
 		int X = FloorToInt(x), Y = FloorToInt(y);
 		x -= X;
 		y -= Y;
-		float u = x * x * x * (x * (x * 6 - 15) + 10), v = y * y * y * (y * (y * 6 - 15) + 10);
+		float u = Fade(x), v = Fade(y);
 		int a = mPerm[X & 255] + Y, b = mPerm[(X + 1) & 255] + Y;
 		float n = Lerp(Lerp(Grad(a, x, y), Grad(b, x - 1, y), u), Lerp(Grad(a + 1, x, y - 1), Grad(b + 1, x - 1, y - 1), u), v);
 		return Clamp01(n * 0.5f + 0.5f);
@@ -214,7 +206,7 @@ public static class Random
 		get
 		{
 			Vector3 v;
-			do v = new(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+			do v = new Vector3(value, value, value) * 2 - Vector3.one;
 			while (v.sqrMagnitude > 1);
 			return v;
 		}
@@ -234,7 +226,7 @@ public struct Color
 	public static Color operator *(Color c, float d) => new(c.r * d, c.g * d, c.b * d, c.a * d);
 	public static Color operator *(Color c, Color d) => new(c.r * d.r, c.g * d.g, c.b * d.b, c.a * d.a);
 	public static Color operator +(Color c, Color d) => new(c.r + d.r, c.g + d.g, c.b + d.b, c.a + d.a);
-	public static bool operator ==(Color c, Color d) => (c.r - d.r) * (c.r - d.r) + (c.g - d.g) * (c.g - d.g) + (c.b - d.b) * (c.b - d.b) + (c.a - d.a) * (c.a - d.a) < 1e-10f;
+	public static bool operator ==(Color c, Color d) => new Vector3(c.r - d.r, c.g - d.g, c.b - d.b).sqrMagnitude + (c.a - d.a) * (c.a - d.a) < 1e-10f;
 	public static bool operator !=(Color c, Color d) => !(c == d);
 	public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
 	public override int GetHashCode() => HashCode.Combine(r, g, b, a);
