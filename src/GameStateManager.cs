@@ -8,7 +8,7 @@ public class GameStateManager : SingletonBehaviour<GameStateManager>
 
 	void Awake()
 	{
-		// Quitting to the title from the pause menu leaves it set.
+		// The flag is static: quitting to the title from the pause menu leaves it set.
 		pause = false;
 	}
 

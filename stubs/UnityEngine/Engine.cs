@@ -212,7 +212,7 @@ namespace UnityEngine
 			foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
 				for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if ((f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.Name.EndsWith("k__BackingField")) && !f.IsNotSerialized)
+						if (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.Name.EndsWith("k__BackingField"))
 							f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
 			copy.name += "(Clone)";
 			if (place)

@@ -87,13 +87,13 @@ public struct Quaternion
 	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, up) * AngleAxis(x, right) * AngleAxis(z, forward);
 	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, up);
-	public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+	public static Quaternion LookRotation(Vector3 forward, Vector3 up) => forward == zero ? identity : Euler(Angles(forward.normalized, up));
+	static Vector3 Angles(Vector3 f, Vector3 u)
 	{
-		Vector3 f = forward.normalized;
-		if (f == zero) return identity;
-		Quaternion q = Euler(-MathF.Asin(Clamp(f.y, -1, 1)) * Rad2Deg, Atan2(f.x, f.z) * Rad2Deg, 0);
-		Vector3 u = Inverse(q) * up;
-		return q * AngleAxis(Atan2(-u.x, u.y) * Rad2Deg, forward);
+		// Straight up or down: y from u, z 0; "+ 0" gives y 0, not 180, for an up parallel to f.
+		float h = Sqrt(f.x * f.x + f.z * f.z), x = Atan2(-f.y, h) * Rad2Deg, y = (h < 1e-5f ? Atan2(-f.y * u.x, -f.y * u.z + 0) : Atan2(f.x, f.z)) * Rad2Deg;
+		Vector3 l = Inverse(Euler(x, y, 0)) * u;
+		return new(x, y, Atan2(-l.x, l.y) * Rad2Deg);
 	}
 	public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
@@ -108,19 +108,13 @@ public struct Quaternion
 		float d = Dot(a, b), th = MathF.Acos(Min(Abs(d), 1)), sn = Sin(th), wa = 1 - t, wb = t;
 		if (sn > 1e-3f) { wa = Sin(wa * th) / sn; wb = Sin(t * th) / sn; }
 		wb *= Sign(d);
-		Quaternion q = new(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
-		float m = Sqrt(Dot(q, q));
-		return new(q.x / m, q.y / m, q.z / m, q.w / m);
+		return new(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
 	}
 	public Vector3 eulerAngles
 	{
 		get
 		{
-			float m12 = Clamp(2 * (y * z - w * x), -1, 1);
-			bool g = Abs(m12) > 0.999999f;
-			Vector3 e = new Vector3(MathF.Asin(-m12),
-				g ? Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) : Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)),
-				g ? 0 : Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))) * Rad2Deg;
+			Vector3 e = Angles(this * forward, this * up);
 			return new(Positive(e.x), Positive(e.y), Positive(e.z));
 		}
 		set => this = Euler(value);
@@ -152,8 +146,8 @@ public static class Mathf
 	public static int Min(int a, int b) => a < b ? a : b;
 	public static float Max(float a, float b) => a > b ? a : b;
 	public static int Max(int a, int b) => a > b ? a : b;
-	public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-	public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+	public static float Clamp(float v, float a, float b) => v < a ? a : v > b ? b : v;
+	public static int Clamp(int v, int a, int b) => v < a ? a : v > b ? b : v;
 	public static float Clamp01(float v) => Clamp(v, 0, 1);
 	public static float Sin(float f) => MathF.Sin(f);
 	public static float Cos(float f) => MathF.Cos(f);
@@ -206,7 +200,7 @@ public static class Random
 		get
 		{
 			Vector3 v;
-			do v = new Vector3(value, value, value) * 2 - Vector3.one;
+			do v = new Vector3(value, value, value) * 2 - one;
 			while (v.sqrMagnitude > 1);
 			return v;
 		}
