@@ -21,13 +21,14 @@ public static class Program
 			Application.Quit();
 	}
 
-	// A slot's name stands for its item when it holds one, as the item lies on top of it.
-	static GameObject Target(string name)
+	// A slot's name stands for its item when it holds one, as the item lies on top of it; a drop
+	// lands on the slot itself.
+	static GameObject Target(string name, bool top = true)
 	{
 		GameObject g = GameObject.Find(name);
 		if (g == null)
 			Console.WriteLine("no active object " + name);
-		else if (g.GetComponent<InventorySlot>() != null && g.transform.childCount > 0)
+		else if (top && g.GetComponent<InventorySlot>() != null && g.transform.childCount > 0)
 			g = g.transform.GetChild(0).gameObject;
 		return g;
 	}
@@ -41,7 +42,7 @@ public static class Program
 			UICamera.Press(a);
 		else if (c.Length == 2 && c[0] == "release" && Target(c[1]) != null)
 			UICamera.Release();
-		else if (c.Length == 3 && c[0] == "drag" && (a = Target(c[1])) != null && (b = Target(c[2])) != null)
+		else if (c.Length == 3 && c[0] == "drag" && (a = Target(c[1])) != null && (b = Target(c[2], false)) != null)
 			UICamera.Drag(a, b);
 		else if (c.Length == 5 && c[0] == "touch" && Enum.TryParse(c[2], out TouchPhase phase))
 			Engine.Touch(int.Parse(c[1]), phase, Number(c[3]), Number(c[4]));

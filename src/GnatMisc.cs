@@ -39,15 +39,12 @@ public static class GnatMisc
 		return r;
 	}
 	
-	/// <summary>
-	/// The result can reach maxValue or beyond when the excluded values sit near the top of the
-	/// range.
-	/// </summary>
 	public static int NextExcluding(this System.Random rand, int maxValue, IEnumerable<int> excluding)
 	{
 		int r = random.Next(maxValue - excluding.Count());
-		while(excluding.Contains(r))
-			r++;
+		foreach(int e in excluding.OrderBy(e => e))
+			if(e <= r)
+				r++;
 		return r;
 	}
 	

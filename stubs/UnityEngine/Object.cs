@@ -56,9 +56,11 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			bool was = activeInHierarchy;
+			if (was && !value)
+				Engine.Propagate(this, false);
 			mActive = value;
-			if (was != activeInHierarchy)
-				Engine.Propagate(this, !was);
+			if (!was && activeInHierarchy)
+				Engine.Propagate(this, true);
 		}
 
 		public static GameObject Find(string name) => Engine.mObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
