@@ -117,7 +117,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => mPrefs[key] = value;
 		public static void SetString(string key, string value) => mPrefs[key] = value;
 		public static bool HasKey(string key) => mPrefs.ContainsKey(key);
-		public static void DeleteKey(string key) => mPrefs.Remove(key);
 		public static void DeleteAll() => mPrefs.Clear();
 
 		public static void Save() => System.IO.File.WriteAllLines(File, mPrefs.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + (p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : p.Value)));
@@ -167,7 +166,6 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) => mValues[name] = value;
 		public int GetInteger(string name) => mValues.TryGetValue(name, out int v) ? v : 0;
 		public void SetTrigger(string name) => mValues[name] = 1;
-		public bool GetBool(string name) => GetInteger(name) != 0;
 	}
 
 	public class TextMesh : Component

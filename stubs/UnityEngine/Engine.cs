@@ -18,7 +18,6 @@ namespace UnityEngine
 		static Dictionary<(Type, string), MethodInfo> mMethods = new Dictionary<(Type, string), MethodInfo>();
 		internal static int mFrame, mLevelToLoad = -1;
 		public static bool editMode, quit;
-		public static int errors;
 
 		public static void Register(int level, Action build) => mScenes[level] = build;
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 			Time.time = 0;
 			Input.mTouches.Clear();
 			editMode = quit = false;
-			errors = 0;
 			mLevelToLoad = -1;
 		}
 
@@ -354,10 +352,6 @@ namespace UnityEngine
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 
-		public static void LogError(object message)
-		{
-			Engine.errors++;
-			Console.WriteLine("Error: " + message);
-		}
+		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 	}
 }

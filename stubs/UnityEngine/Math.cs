@@ -12,7 +12,6 @@ public struct Vector2
 	public float x, y;
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
 	public static Vector2 zero => new(0, 0);
-	public static Vector2 one => new(1, 1);
 	public float sqrMagnitude => x * x + y * y;
 	public float magnitude => Sqrt(sqrMagnitude);
 	public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -39,11 +38,8 @@ public struct Vector3
 	public static Vector3 zero => new(0, 0, 0);
 	public static Vector3 one => new(1, 1, 1);
 	public static Vector3 up => new(0, 1, 0);
-	public static Vector3 down => new(0, -1, 0);
 	public static Vector3 right => new(1, 0, 0);
-	public static Vector3 left => new(-1, 0, 0);
 	public static Vector3 forward => new(0, 0, 1);
-	public static Vector3 back => new(0, 0, -1);
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public float magnitude => Sqrt(sqrMagnitude);
 	public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -55,12 +51,6 @@ public struct Vector3
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Clamp01(t);
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
 	public static Vector3 Project(Vector3 v, Vector3 n) => Dot(n, n) < Epsilon ? zero : n * (Dot(v, n) / Dot(n, n));
-	public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta)
-	{
-		Vector3 d = b - a;
-		float m = d.magnitude;
-		return m <= maxDelta || m == 0 ? b : a + d / m * maxDelta;
-	}
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
 	public static Vector3 operator -(Vector3 a) => new(-a.x, -a.y, -a.z);
@@ -86,8 +76,6 @@ public struct Quaternion
 	}
 	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, up) * AngleAxis(x, right) * AngleAxis(z, forward);
 	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, up);
-	public static Quaternion LookRotation(Vector3 forward, Vector3 up) => forward == zero ? identity : Euler(Angles(forward.normalized, up));
 	static Vector3 Angles(Vector3 f, Vector3 u)
 	{
 		// Straight up or down: y from u, z 0; "+ 0" gives y 0, not 180, for an up parallel to f.
@@ -139,7 +127,7 @@ public struct Quaternion
 
 public static class Mathf
 {
-	public const float PI = MathF.PI, Infinity = float.PositiveInfinity, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Epsilon = float.Epsilon;
+	public const float PI = MathF.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Epsilon = float.Epsilon;
 	public static float Abs(float f) => Math.Abs(f);
 	public static int Abs(int i) => Math.Abs(i);
 	public static float Min(float a, float b) => a < b ? a : b;
@@ -149,6 +137,7 @@ public static class Mathf
 	public static float Clamp(float v, float a, float b) => v < a ? a : v > b ? b : v;
 	public static int Clamp(int v, int a, int b) => v < a ? a : v > b ? b : v;
 	public static float Clamp01(float v) => Clamp(v, 0, 1);
+	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	public static float Sin(float f) => MathF.Sin(f);
 	public static float Cos(float f) => MathF.Cos(f);
 	public static float Atan2(float y, float x) => MathF.Atan2(y, x);
@@ -156,11 +145,7 @@ public static class Mathf
 	public static float Pow(float f, float p) => MathF.Pow(f, p);
 	public static float Floor(float f) => MathF.Floor(f);
 	public static int FloorToInt(float f) => (int)MathF.Floor(f);
-	public static int RoundToInt(float f) => (int)MathF.Round(f);
-	public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 	public static float Sign(float f) => f >= 0 ? 1 : -1;
-	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-	public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
 	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
 	static readonly int[] mPerm = MakePerm();
 	static int[] MakePerm()
@@ -213,13 +198,8 @@ public struct Color
 	public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	public Color(float r, float g, float b) : this(r, g, b, 1) { }
 	public static Color white => new(1, 1, 1);
-	public static Color black => new(0, 0, 0);
-	public static Color red => new(1, 0, 0);
 	public static Color green => new(0, 1, 0);
-	public static Color clear => new(0, 0, 0, 0);
 	public static Color operator *(Color c, float d) => new(c.r * d, c.g * d, c.b * d, c.a * d);
-	public static Color operator *(Color c, Color d) => new(c.r * d.r, c.g * d.g, c.b * d.b, c.a * d.a);
-	public static Color operator +(Color c, Color d) => new(c.r + d.r, c.g + d.g, c.b + d.b, c.a + d.a);
 	public static bool operator ==(Color c, Color d) => new Vector3(c.r - d.r, c.g - d.g, c.b - d.b).sqrMagnitude + (c.a - d.a) * (c.a - d.a) < 1e-10f;
 	public static bool operator !=(Color c, Color d) => !(c == d);
 	public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;

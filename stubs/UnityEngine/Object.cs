@@ -79,7 +79,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => mComponents.OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type type) => mComponents.FirstOrDefault(type.IsInstanceOfType);
-		public T[] GetComponents<T>() => mComponents.OfType<T>().ToArray();
 
 		public T GetComponentInChildren<T>()
 		{
@@ -136,7 +135,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
 		public void BroadcastMessage(string methodName, SendMessageOptions options) => gameObject.BroadcastMessage(methodName, options);
@@ -223,8 +221,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
