@@ -40,14 +40,13 @@ public static class Scenes
 		return t.transform;
 	}
 
-	static OptionsPanelBehaviour Options(Transform panel, MonoBehaviour back, string method)
+	static void Options(Transform panel, MonoBehaviour back, string method)
 	{
 		var o = panel.gameObject.AddComponent<OptionsPanelBehaviour>();
 		o.music = Button("MusicButton", panel, o, "ToggleMusic");
 		o.sound = Button("SoundButton", panel, o, "ToggleSound");
 		o.steering = Button("SteeringButton", panel, o, "ToggleSteering");
 		o.back = Button("OptionsBackButton", panel, back, method, "back");
-		return o;
 	}
 
 	static Camera OrthographicCamera(string name)

@@ -34,7 +34,6 @@ public struct Vector3
 {
 	public float x, y, z;
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public Vector3(float x, float y) : this(x, y, 0) { }
 	public static Vector3 zero => new(0, 0, 0);
 	public static Vector3 one => new(1, 1, 1);
 	public static Vector3 up => new(0, 1, 0);
