@@ -7,7 +7,7 @@ using UnityEngine;
 public static class Program
 {
 	const float Step = 1 / 60f;
-	const string Help = "commands: tap NAME | press NAME | release NAME | drag NAME TARGET | touch FINGER PHASE X Y | key KEY | mouse DX DY | wait SECONDS | show [NAME]";
+	const string Help = "commands: tap NAME | press NAME | release NAME | drag NAME TARGET | touch FINGER PHASE X Y | key KEY | mouse DX DY | cursor hide|show | wait SECONDS | show [NAME]";
 
 	public static void Main()
 	{
@@ -50,6 +50,8 @@ public static class Program
 			Engine.Key(c[1]);
 		else if (c.Length == 3 && c[0] == "mouse")
 			Engine.Mouse(Number(c[1]), Number(c[2]));
+		else if (c.Length == 2 && c[0] == "cursor" && (c[1] == "hide" || c[1] == "show"))
+			Screen.showCursor = c[1] == "show";
 		else if (c.Length == 2 && c[0] == "wait")
 		{
 			for (float t = 0; t < Number(c[1]) && !Engine.quit; t += Step)

@@ -203,6 +203,5 @@ public static class Scenes
 		var eye = Add<Camera>("MainCamera", player.transform, 0, 1.6f, 0);
 		eye.tag = "MainCamera";
 		eye.gameObject.AddComponent<MouseLook>();
-		Screen.showCursor = false;
 	}
 }

@@ -51,15 +51,15 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void DragTurnsThePlayerWithoutDigging()
+	public void DragTurnsThePlayerAndTiltsTheViewWithoutDigging()
 	{
 		StartGame();
-		Run("mouse 0 -6");
 		T(0, "Began", 400, 240);
-		T(0, "Moved", 500, 240);
+		T(0, "Moved", 500, 160);
 		Run("wait 1");
-		T(0, "Ended", 500, 240);
+		T(0, "Ended", 500, 160);
 		Assert.Equal(22.5f, P.eulerAngles.y, 1);
+		Assert.Equal(30, Cam.localEulerAngles.x, 1);
 		Assert.DoesNotContain("grass", Hotbar);
 	}
 
@@ -67,8 +67,9 @@ public class PlayTests : GameTest
 	public void HoldingStillDigsTheBlockAndATapBuildsItAgain()
 	{
 		StartGame();
-		Run("mouse 0 -6");
-		Run("wait 0.5");
+		T(0, "Began", 400, 240);
+		T(0, "Moved", 400, 160);
+		T(0, "Ended", 400, 160);
 		Builder.Instance.cursorRay = new Ray(Cam.position, Cam.forward);
 		Assert.True(Builder.Instance.GetCursor(out Vector3i cell, out _));
 		T(0, "Began", 400, 240);
@@ -150,10 +151,9 @@ public class PlayTests : GameTest
 	public void MouseLookTurnsOnlyWithTheCursorHiddenAndClampsPitch()
 	{
 		StartGame();
-		Screen.showCursor = true;
 		Run("mouse 6 -6");
-		Screen.showCursor = false;
 		Assert.Equal(Vector3.forward, Cam.forward);
+		Run("cursor hide");
 		Run("mouse 6 -6");
 		Run("wait 0.5");
 		Assert.True((Cam.forward - new Vector3(0.433f, -0.5f, 0.75f)).magnitude < 0.001f);

@@ -2,7 +2,6 @@
 // plain components the scripts touch (meshes, renderers, audio, animator, text). Nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -107,19 +106,17 @@ namespace UnityEngine
 		{
 			if (System.IO.File.Exists(File))
 				foreach (string[] l in System.IO.File.ReadAllLines(File).Select(l => l.Split('\t')))
-					mPrefs[l[0]] = l[1] == "i" ? int.Parse(l[2]) : l[1] == "f" ? float.Parse(l[2], CultureInfo.InvariantCulture) : (object)l[2];
+					mPrefs[l[0]] = l[1] == "i" ? int.Parse(l[2]) : (object)l[2];
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => mPrefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => mPrefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => mPrefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => mPrefs[key] = value;
-		public static void SetFloat(string key, float value) => mPrefs[key] = value;
 		public static void SetString(string key, string value) => mPrefs[key] = value;
 		public static bool HasKey(string key) => mPrefs.ContainsKey(key);
 		public static void DeleteAll() => mPrefs.Clear();
 
-		public static void Save() => System.IO.File.WriteAllLines(File, mPrefs.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + (p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : p.Value)));
+		public static void Save() => System.IO.File.WriteAllLines(File, mPrefs.Select(p => p.Key + "\t" + (p.Value is int ? "i" : "s") + "\t" + p.Value));
 	}
 
 	public class Mesh : Object
@@ -164,7 +161,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, int> mValues = new Dictionary<string, int>();
 		public void SetInteger(string name, int value) => mValues[name] = value;
-		public int GetInteger(string name) => mValues.TryGetValue(name, out int v) ? v : 0;
 		public void SetTrigger(string name) => mValues[name] = 1;
 	}
 

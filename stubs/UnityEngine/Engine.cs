@@ -27,6 +27,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Time.time = 0;
 			Input.mTouches.Clear();
+			Screen.showCursor = true;
 			editMode = quit = false;
 			mLevelToLoad = -1;
 		}

@@ -84,11 +84,6 @@ public struct Quaternion
 	}
 	public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-	public static float Angle(Quaternion a, Quaternion b)
-	{
-		float d = Min(Abs(Dot(a, b)), 1);
-		return d > 1 - 1e-6f ? 0 : MathF.Acos(d) * 2 * Rad2Deg;
-	}
 	public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 	{
 		t = Clamp01(t);
