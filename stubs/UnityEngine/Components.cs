@@ -159,9 +159,8 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		Dictionary<string, int> mValues = new Dictionary<string, int>();
-		public void SetInteger(string name, int value) => mValues[name] = value;
-		public void SetTrigger(string name) => mValues[name] = 1;
+		public void SetInteger(string name, int value) { }
+		public void SetTrigger(string name) { }
 	}
 
 	public class TextMesh : Component
