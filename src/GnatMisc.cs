@@ -48,17 +48,13 @@ public static class GnatMisc
 		return r;
 	}
 	
-	/// <summary>
-	/// Each slot swaps only with a later one, never with itself, so the result is a Sattolo-style
-	/// cyclic shuffle rather than a uniform one.
-	/// </summary>
 	public static IEnumerable<T> RandomPermutation<T>(IEnumerable<T> sequence)
 	{
 		T[] retArray = sequence.ToArray();
 		
 		for (int i = 0; i < retArray.Length - 1; i += 1)
 		{
-			int swapIndex = random.Next(i + 1, retArray.Length);
+			int swapIndex = random.Next(i, retArray.Length);
 			T temp = retArray[i];
 			retArray[i] = retArray[swapIndex];
 			retArray[swapIndex] = temp;

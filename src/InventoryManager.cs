@@ -86,7 +86,7 @@ public class InventoryManager : SingletonBehaviour<InventoryManager>
 			SaveInventory();
 		}
 
-		if (Input.GetKey("d")) {
+		if (Input.GetKeyDown("d")) {
 			AddItem ("log");
 			AddItem ("log");
 			AddItem ("log");

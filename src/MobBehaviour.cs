@@ -51,8 +51,9 @@ public class MobBehaviour : MonoBehaviour {
 		if(isAggressive && Vector3.Distance(Camera.main.transform.position, transform.position) < 5)
 			SetTarget(Camera.main.transform.position);
 
-		// The swingingArm flag stops a new swing starting until the current one finishes.
-		if(!swingingArm && isAggressive && Vector3.Distance(Camera.main.transform.position, transform.position) < 2) {
+		// The swingingArm flag stops a new swing starting until the current one finishes; a dying
+		// mob does not swing.
+		if(!swingingArm && isAggressive && hitpoints > 0 && Vector3.Distance(Camera.main.transform.position, transform.position) < 2) {
 			swingingArm = true;
 			StartCoroutine(SwingArm());
 		}
@@ -82,9 +83,11 @@ public class MobBehaviour : MonoBehaviour {
 					// not moving cause mostly it gets confused and stucks
 					motor.inputMoveDirection = Vector3.zero;
 				}
-				// moving
-				animator.SetInteger("Walk", 2);
-				motor.inputMoveDirection = transform.forward * 0.5f;
+				else {
+					// moving
+					animator.SetInteger("Walk", 2);
+					motor.inputMoveDirection = transform.forward * 0.5f;
+				}
 			}
 		}
 	}

@@ -19,6 +19,9 @@ public class MouseLook : MonoBehaviour
 	void Start()
 	{
 		angles = transform.eulerAngles;
+		// Euler angles come in 0..360, so a view tilted slightly up reads about 340; pitch is kept
+		// in -180..180 so the clamp below keeps it.
+		if (angles.x > 180) angles.x -= 360;
 	}
 
 	void Update()

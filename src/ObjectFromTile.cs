@@ -135,10 +135,12 @@ public class OneTile : ObjectFromTile
 	protected override void InitMesh()
 	{
 		mf = this.GetComponent<MeshFilter>();
+		// An edit-mode rebuild destroys the mesh that the last one made.
+		if(mesh != null) DestroyImmediate(mesh);
 		mesh = new Mesh();
 		tileTexture = new TileTexture(texture_width);
 		TileMesh tile = new TileMesh(0, 0, tileTexture);
-		mf.mesh = new Mesh();
+		mf.mesh = mesh;
 		tile.x = x;
 		tile.y = y;
 		tile.Refresh();
@@ -159,6 +161,8 @@ public class WindowFromTiles : ObjectFromTile
 	protected override void InitMesh()
 	{
 		mf = this.GetComponent<MeshFilter>();
+		// An edit-mode rebuild destroys the mesh that the last one made.
+		if(mesh != null) DestroyImmediate(mesh);
 		mesh = new Mesh();
 		TileMesh[] tiles = new TileMesh[x * y];
 		int tile_x, tile_y;
@@ -220,7 +224,7 @@ public class WindowFromTiles : ObjectFromTile
 				uv[index * 4 + 3] = tiles[index].uv[3];
 			}
 		}
-		mf.mesh = new Mesh();
+		mf.mesh = mesh;
 		mf.sharedMesh.vertices = vertices;
 		mf.sharedMesh.triangles = triangle;
 		mf.sharedMesh.uv = uv;

@@ -10,11 +10,11 @@ public class PixelSnap : MonoBehaviour {
 	public bool half_y;
 	
 	void Update () {
-		// This runs only in the editor; positions are truncated to whole units, with an optional
-		// half-unit shift.
+		// This runs only in the editor; x and y are floored and depth truncated to whole units, with
+		// an optional half-unit shift.
 		if(!Application.isPlaying){
-			screen_x = (int)transform.localPosition.x;
-			screen_y = (int)transform.localPosition.y;
+			screen_x = Mathf.FloorToInt(transform.localPosition.x);
+			screen_y = Mathf.FloorToInt(transform.localPosition.y);
 			depth = (int)transform.localPosition.z;
 			if(pixel_snap){
 				transform.localPosition = new Vector3(screen_x, screen_y, depth);

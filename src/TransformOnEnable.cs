@@ -64,8 +64,8 @@ public class TransformOnEnable : MonoBehaviour
 		}
 
 
-		// Finished once within the square root of one fifth of the distance from offset to goal.
-		if(Vector3.SqrMagnitude(transform.localPosition-goal)<Vector3.SqrMagnitude(goal-offset)/5)
+		// Finished once within the square root of one fifth of the offset's length from the goal.
+		if(Vector3.SqrMagnitude(transform.localPosition-goal)<Vector3.SqrMagnitude(offset)/5)
 		{
 			finishedAnimation = true;
 		}

@@ -48,6 +48,9 @@ public class LibraryTests : GameTest
 		Engine.editMode = true;
 		Frames();
 		Assert.Equal(new Vector3(1.5f, 2, 3), p.transform.localPosition);
+		p.transform.localPosition = new Vector3(-1.5f, 0, 0);
+		Frames(3);
+		Assert.Equal(-1.5f, p.transform.localPosition.x);
 	}
 
 	[Fact]
@@ -72,7 +75,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void GnatMiscModJaggedArraysAndNextExcluding()
+	public void GnatMiscModJaggedArraysNextExcludingAndRandomPermutation()
 	{
 		Assert.Equal((4, 0, 1.5f), (GnatMisc.mod(-1, 5), GnatMisc.mod(-6, 3), GnatMisc.mod(-0.5f, 2f)));
 		var a = GnatMisc.CreateJaggedArray<int[][][]>(2, 3, 4);
@@ -85,6 +88,10 @@ public class LibraryTests : GameTest
 			seen.Add(r.NextExcluding(5, new[] { 2, 0 }));
 		}
 		Assert.Equal(new[] { 1, 3, 4 }, seen);
+		var orders = new HashSet<string>();
+		for (int i = 0; i < 50; i++)
+			orders.Add(string.Join(",", GnatMisc.RandomPermutation(new[] { 0, 1 })));
+		Assert.Equal(2, orders.Count);
 	}
 
 	[Fact]

@@ -160,6 +160,11 @@ public class PlayTests : GameTest
 		Run("mouse 0 -40");
 		Run("wait 0.5");
 		Assert.True(Cam.forward.y < -0.99f);
+		var m = new GameObject("M");
+		m.transform.localEulerAngles = new Vector3(-20, 0, 0);
+		m.AddComponent<MouseLook>();
+		Run("wait 0.5");
+		Assert.Equal(340, m.transform.localEulerAngles.x, 1);
 	}
 
 	[Fact]
@@ -180,5 +185,14 @@ public class PlayTests : GameTest
 		g.SetActive(true);
 		Assert.False(t.finishedAnimation);
 		Assert.Equal(-100, g.transform.localPosition.y, 0);
+		var h = new GameObject("H");
+		h.transform.localPosition = new Vector3(0, 100, 0);
+		h.SetActive(false);
+		var u = h.AddComponent<TransformOnEnable>();
+		u.zeroOnAwake = false;
+		u.offset = new Vector3(0, 10, 0);
+		h.SetActive(true);
+		Frames();
+		Assert.False(u.finishedAnimation);
 	}
 }
