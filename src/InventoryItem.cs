@@ -125,7 +125,7 @@ public class InventoryItem : UIDragDropItem
 			} else {
 				// Different item: swaps places, and the spring animates the other item into this
 				// one's old slot.
-				otherItem.GetComponent<InventoryItem>().transform.parent = parent;
+				otherItem.transform.parent = parent;
 				otherItem.GetComponent<SpringPosition>().enabled = true;
 				NGUITools.MarkParentAsChanged(surface);
 			}

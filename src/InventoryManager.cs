@@ -30,7 +30,6 @@ public class InventoryManager : SingletonBehaviour<InventoryManager>
 			} else {
 				if (mLockedItem != null) {
 					mLockedItem.GetComponent<UIButton>().defaultColor = Color.white;
-					mLockedItem = value;
 				}
 				mLockedItem = value;
 			}

@@ -65,7 +65,7 @@ public class InventorySlot : MonoBehaviour
 			// new item here.
 			if (SingletonBehaviour<InventoryManager>.Instance.lockedItem != null && transform.childCount == 0) {
 				SingletonBehaviour<InventoryManager>.Instance.lockedItem.stackCount -= 1;
-				GameObject go = NGUITools.AddChild(this.gameObject, SingletonBehaviour<InventoryManager>.Instance.GetLockedItemPrefab());
+				NGUITools.AddChild(this.gameObject, SingletonBehaviour<InventoryManager>.Instance.GetLockedItemPrefab());
 			}
 		} else {
 			// A tap under 0.25 s selects a hotbar slot, but only while nothing is locked.

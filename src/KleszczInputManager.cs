@@ -160,13 +160,8 @@ public class KleszczInputManager : SingletonBehaviour<KleszczInputManager>
 
 	void UpdateSwipeEnd(Vector3 endSwipePosition)
 	{
-		float endSwipePositionX = endSwipePosition.x;
-		float endSwipePositionY = endSwipePosition.y;
-		float begSwipePositionX = begSwipePosition.x;
-		float begSwipePositionY = begSwipePosition.y;
-
-		float difX = endSwipePositionX - begSwipePositionX;
-		float difY = endSwipePositionY - begSwipePositionY;
+		float difX = endSwipePosition.x - begSwipePosition.x;
+		float difY = endSwipePosition.y - begSwipePosition.y;
 
 		// The axes are tested separately, so a diagonal swipe beyond both thresholds fires two
 		// events.
@@ -204,17 +199,16 @@ public class KleszczInputManager : SingletonBehaviour<KleszczInputManager>
 		// empty array, or null if there are no cameras.
 		foreach (Camera cam in cameras) {
 			Ray cameraRay = cam.ScreenPointToRay(position);
-			RaycastHit findObject = new RaycastHit();
+			RaycastHit hit = new RaycastHit();
 			
 			// if block is found
-			if(Physics.Raycast(cameraRay, out findObject, 500, layermask)) {
+			if(Physics.Raycast(cameraRay, out hit, 500, layermask)) {
 				ret = new Touchable[1];
-				GameObject gameobject1 = findObject.transform.gameObject;
-				touchable = gameobject1.GetComponent<Touchable>();
+				touchable = hit.transform.GetComponent<Touchable>();
 				ret[0] = touchable;
 
 				// set coordinates in plane
-				touchable.point=findObject.point;
+				touchable.point=hit.point;
 				return ret;
 			}
 			else {

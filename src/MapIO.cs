@@ -121,7 +121,7 @@ public class MapIO : MonoBehaviour {
 					if(blockIDflatArray[x + SIZE_X * (y + SIZE_Y * z)] == -1)
 						array3d[x][y][z].block = null;
 					else
-						array3d[x][y][z] = new BlockData(blockIDflatArray[x + SIZE_X * (y + SIZE_Y * z)], (BlockDirection)(byte)blockOrientFlatArray[x + SIZE_X * (y + SIZE_Y * z)]);
+						array3d[x][y][z] = new BlockData(blockIDflatArray[x + SIZE_X * (y + SIZE_Y * z)], (BlockDirection)blockOrientFlatArray[x + SIZE_X * (y + SIZE_Y * z)]);
 				}
 			}
 		}

@@ -22,7 +22,7 @@ public class TouchSteering : Steering
 	private CharacterCollider character;
 	private Map map;
 	Color alphaColor = new Color (1f, 1f, 1f,0.25f);
-	Color whiteColor = new Color (1f, 1f, 1f,1f);
+	Color whiteColor = Color.white;
 
 	public bool breakingBlocksOn;
 	private RaycastHit rayHit;

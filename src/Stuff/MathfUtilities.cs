@@ -33,16 +33,15 @@ namespace Stuff
 					// Walks the cumulative weights; e.g. weights 1,3 become 0.25,0.75, so a roll
 					// of 0.3 picks index 1.
 					int i = 0;
-					int numberOfLesses = distribution.Length;
-					float RandomizedNumber = UnityEngine.Random.value;
-					float randomNormalized1 = 0;
-					while(i < numberOfLesses)
+					float roll = UnityEngine.Random.value;
+					float cumulative = 0;
+					while(i < distribution.Length)
 					{
-						if(RandomizedNumber < distribution[i]+randomNormalized1)
+						if(roll < distribution[i]+cumulative)
 						{
 							return i;
 						}
-						randomNormalized1 +=distribution[i];
+						cumulative +=distribution[i];
 						i++;
 					}
 					// Reached only through rounding when the roll is past the last cumulative sum.
